@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BuyScript : MonoBehaviour {
+
+	public void Open() {
+		// Opens the "Upgrade" scene.
+		Application.LoadLevel ("Upgrade") ;
+	}
+
+}
