@@ -101,7 +101,7 @@ public class AdsManager : MonoBehaviour, IInterstitialAdListener, IVideoAdListen
             audioSource.PlayOneShot(audioCoinAdAdded);
         coinPrefab.SetActive(true);
         animator.SetBool("ads_coin", true);
-        coins += earnedCoins;
+        coins = PlayerPrefs.GetInt("money") + earnedCoins;
         // Coins are capped at 99999.
         if (coins >= 99999)
             coins = 99999;

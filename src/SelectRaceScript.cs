@@ -44,9 +44,8 @@ public class SelectRaceScript : MonoBehaviour {
     }
 
     public void NextRace() {
-        // Any positive balance is allowed through, so the price can push money below zero. For
-        // example, 1 coin minus a price of 2 gives -1.
-        if (userMoney <= 0)
+        // A redraw needs at least its price in coins, so money never goes below zero.
+        if (userMoney < GetNextRacePrice())
         {
             moneyAnimator.SetBool("popup_error", true);
             return;
