@@ -11,7 +11,7 @@ static class Scenes
     public static void Register()
     {
         Engine.Builders["SelectRace"] = SelectRace;
-        Engine.Builders["Menu"] = () => { };
+        Engine.Builders["Menu"] = Menu;
         Engine.Builders["Main"] = () => { };
         Engine.Builders["Upgrade"] = () => { };
     }
@@ -52,10 +52,7 @@ static class Scenes
 
         AddButton("NextRace", select.NextRace, stars.Next);
         AddButton("Next", select.Next);
-        var music = AddButton("Music", select.ToggleMusic);
-        music.image.sprite = select.music_on = new Sprite("music_on");
-        select.music_off = new Sprite("music_off");
-        select.btnMusic = music.gameObject;
+        select.btnMusic = MusicButton(select.ToggleMusic, out select.music_on, out select.music_off);
         AddButton("Quit", select.Quit);
         AddButton("Credits", credits.Open);
         AddButton("CreditsClose", credits.Close);
@@ -68,6 +65,49 @@ static class Scenes
         ads.adsButton.interactable = false;
         AddButton("AdsYes", ads.ShowAds);
         AddButton("AdsNo", ads.Close);
+    }
+
+    static void Menu()
+    {
+        var bets = NewObject("Bets");
+        var play = bets.AddComponent<PlayScript>();
+        var bet = bets.AddComponent<BetScript>();
+        play.audioSource = bet.audioSource = AddAudio(bets, "effects");
+        play.backgroundMusic = AddAudio(bets, "music");
+        play.bg_music = new AudioClip("music");
+        play.audio_swap = new AudioClip("swap");
+        play.audio_bet_change = new AudioClip("bet_change");
+        bet.audioUpDown = new AudioClip("up_down");
+        var racers = Labels("Racer", 0, 4);
+        (play.labelSlot1, play.labelSlot2, play.labelSlot3, play.labelSlot4, play.labelSlot5) = (racers[0], racers[1], racers[2], racers[3], racers[4]);
+        play.textUserMoney = Label("Money");
+        play.moneyAnimator = play.textUserMoney.gameObject.AddComponent<Animator>();
+        play.textBet = Label("Stake", "0");
+        bet.bet1 = Label("TextBet1", "1");
+        bet.bet2 = Label("TextBet2", "2");
+        play.betSlider = NewObject("BetSlider").AddComponent<Slider>();
+        var swap = NewObject("SwapAnim");
+        swap.AddComponent<SwapAnimScript>();
+        play.swapAnimator = AddAnimator(swap, 1, (0.5f, "MidAnim"), (1, "Stop"));
+        play.swapAnimator.enabled = false;
+        play.menuScript = Clouds();
+
+        AddButton("Play", play.Play);
+        AddButton("Back", play.Back);
+        play.btnMusic = MusicButton(play.ToggleMusic, out play.music_on, out play.music_off);
+        AddButton("Swap", play.Swap);
+        AddButton("Bet1Left", bet.BetSlot1Left);
+        AddButton("Bet1Right", bet.BetSlot1Right);
+        AddButton("Bet2Left", bet.BetSlot2Left);
+        AddButton("Bet2Right", bet.BetSlot2Right);
+    }
+
+    static GameObject MusicButton(Action toggle, out Sprite musicOn, out Sprite musicOff)
+    {
+        var music = AddButton("Music", toggle);
+        music.image.sprite = musicOn = new Sprite("music_on");
+        musicOff = new Sprite("music_off");
+        return music.gameObject;
     }
 
     /// <summary>The drifting clouds of SelectRace and Menu, listed in the same order in both.</summary>

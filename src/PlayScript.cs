@@ -112,7 +112,7 @@ public class PlayScript : MonoBehaviour {
     /// </summary>
     void BetValueChanged(float val)
     {
-        if(userMoney-val +1 <= 0)
+        if(userMoney-val <= 0)
         {
             betSlider.value = val - 1;
             return;

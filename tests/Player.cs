@@ -21,7 +21,7 @@ static class Player
         return new Runner(scene);
     }
 
-    public static Runner Run(this Runner runner, params string[] commands)
+    public static Runner Enter(this Runner runner, params string[] commands)
     {
         foreach (var command in commands)
             runner.Run(command);

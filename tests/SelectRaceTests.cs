@@ -37,7 +37,7 @@ public class SelectRaceTests
     {
         var game = Start("SelectRace", "buyable=1");
         var field = Texts("Racer");
-        game.Run("tap NextRace");
+        game.Enter("tap NextRace");
         Assert.NotEqual(field, Texts("Racer"));
         Assert.Equal(5, Texts("Racer").Distinct().Count());
         Assert.Equal("1996", Text("Money"));
@@ -51,12 +51,12 @@ public class SelectRaceTests
         var game = Start("SelectRace", "money=1");
         var field = Texts("Racer");
         var popups = Find<Animator>("Canvas");
-        game.Run("tap NextRace");
+        game.Enter("tap NextRace");
         Assert.True(popups.GetBool("popup_error"));
         Assert.Equal(field, Texts("Racer"));
         Assert.Equal("1", Text("Money"));
         Assert.Equal(1, PlayerPrefs.GetInt("money"));
-        game.Run("tap ErrorClose");
+        game.Enter("tap ErrorClose");
         Assert.False(popups.GetBool("popup_error"));
     }
 
@@ -65,11 +65,11 @@ public class SelectRaceTests
     {
         var game = Start();
         var music = GameObject.Find("Canvas").GetComponents<AudioSource>()[1];
-        game.Run("tap Music");
+        game.Enter("tap Music");
         Assert.False(music.isPlaying);
         Assert.Equal("music_off", Find<Image>("Music").overrideSprite.name);
         Assert.Equal("off", PlayerPrefs.GetString("music"));
-        game.Run("tap Music");
+        game.Enter("tap Music");
         Assert.True(music.isPlaying);
         Assert.Equal("music_on", Find<Image>("Music").overrideSprite.name);
         Assert.Equal("on", PlayerPrefs.GetString("music"));
@@ -80,7 +80,7 @@ public class SelectRaceTests
     {
         var game = Start();
         var field = Texts("Racer");
-        game.Run("tap Next");
+        game.Enter("tap Next");
         Assert.Equal("Menu", Engine.LoadedScene);
         Assert.Equal(field, SavedField());
         new Runner("SelectRace");
@@ -114,19 +114,19 @@ public class SelectRaceTests
     {
         var game = Start("SelectRace", "money=50", "buyable=2");
         var popups = Find<Animator>("Canvas");
-        game.Run("tap Credits");
+        game.Enter("tap Credits");
         Assert.True(popups.GetBool("popup_credits"));
-        game.Run("tap CreditsClose", "tap Reset");
+        game.Enter("tap CreditsClose", "tap Reset");
         Assert.False(popups.GetBool("popup_credits"));
         Assert.True(popups.GetBool("popup_reset"));
-        game.Run("tap ResetNo");
+        game.Enter("tap ResetNo");
         Assert.False(popups.GetBool("popup_reset"));
         Assert.Equal(50, PlayerPrefs.GetInt("money"));
-        game.Run("tap Reset", "tap ResetYes");
+        game.Enter("tap Reset", "tap ResetYes");
         Assert.Equal("SelectRace", Engine.LoadedScene);
         Assert.Equal("2000", Text("Money"));
         Assert.Equal("2", Text("NextRacePrice"));
-        game.Run("tap Quit");
+        game.Enter("tap Quit");
         Assert.True(Engine.Quitting);
     }
 
@@ -136,17 +136,17 @@ public class SelectRaceTests
         var game = Start("SelectRace", "buyable=1");
         var ads = Find<Button>("Ads");
         Assert.False(ads.interactable);
-        game.Run("tap NextRace", "wait 3", "tap Ads");
+        game.Enter("tap NextRace", "wait 3", "tap Ads");
         Assert.True(Find<Animator>("Canvas").GetBool("popup_ads"));
-        game.Run("tap AdsNo");
+        game.Enter("tap AdsNo");
         Assert.False(Find<Animator>("Canvas").GetBool("popup_ads"));
-        game.Run("tap Ads", "tap AdsYes");
+        game.Enter("tap Ads", "tap AdsYes");
         Assert.Equal("2456", Text("Money"));
         Assert.Equal(2456, PlayerPrefs.GetInt("money"));
         Assert.False(ads.interactable);
-        game.Run("wait 5");
+        game.Enter("wait 5");
         Assert.False(ads.interactable);
-        game.Run("wait 2", "tap Ads", "tap AdsYes", "wait 10");
+        game.Enter("wait 2", "tap Ads", "tap AdsYes", "wait 10");
         Assert.Equal("2916", Text("Money"));
         Assert.False(ads.interactable);
     }
@@ -154,7 +154,7 @@ public class SelectRaceTests
     [Fact]
     public void AdRewardStopsAtTheCoinCap()
     {
-        Start("SelectRace", "money=99950").Run("wait 3", "tap Ads", "tap AdsYes");
+        Start("SelectRace", "money=99950").Enter("wait 3", "tap Ads", "tap AdsYes");
         Assert.Equal("99999", Text("Money"));
         Assert.Equal(99999, PlayerPrefs.GetInt("money"));
     }
@@ -162,7 +162,7 @@ public class SelectRaceTests
     [Fact]
     public void UpgradeOpensTheShop()
     {
-        Start().Run("tap Upgrade");
+        Start().Enter("tap Upgrade");
         Assert.Equal("Upgrade", Engine.LoadedScene);
     }
 }
