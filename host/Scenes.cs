@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,12 +9,17 @@ using UnityEngine.UI;
 /// </summary>
 static class Scenes
 {
+    /// <summary>The shells in the order they are bought; Main's shell sprites bear the same names.</summary>
+    static readonly string[] shellNames =
+        { "ShellAir", "ShellFire", "ShellNature", "ShellWater", "ShellBason", "ShellAdamant", "ShellBurgeon", "ShellCarcanet" };
+
     public static void Register()
     {
         Engine.Builders["SelectRace"] = SelectRace;
         Engine.Builders["Menu"] = Menu;
-        Engine.Builders["Main"] = () => { };
+        Engine.Builders["Main"] = Main;
         Engine.Builders["Upgrade"] = () => { };
+        Engine.Builders["Demo"] = Demo;
     }
 
     static void SelectRace()
@@ -102,6 +108,109 @@ static class Scenes
         AddButton("Bet2Right", bet.BetSlot2Right);
     }
 
+    static void Main()
+    {
+        var manager = NewObject("GameManager");
+        var game = manager.AddComponent<GameManager>();
+        AddAudio(manager, "race_music");
+        game.coinAudioSource = AddAudio(manager, "crowd");
+        game.audioCoinAdded = new AudioClip("coin");
+        game.snailBooster = manager.AddComponent<SnailBooster>();
+
+        var mover = game.snailMover = NewObject("Snails").AddComponent<SnailMover>();
+        mover.snailBooster = game.snailBooster;
+        mover.eyeNormal = new Sprite("eye");
+        mover.eyeBoosted = new Sprite("eye_boost");
+        game.snails = new GameObject[5];
+        mover.snails = new Transform[5];
+        mover.rb = new Rigidbody2D[5];
+        mover.slots = new Transform[5];
+        for (int i = 0; i < 5; i++)
+        {
+            var snail = game.snails[i] = NewObject("Snail" + (i + 1), 0, -i);
+            snail.AddComponent<SpriteRenderer>().sprite = new Sprite("snail");
+            snail.AddComponent<Collider2D>();
+            mover.rb[i] = snail.AddComponent<Rigidbody2D>();
+            NewObject("Eye", 0.3f, 0.2f - i, snail).AddComponent<SpriteRenderer>();
+            mover.snails[i] = snail.transform;
+            mover.slots[i] = NewObject("Slot" + (i + 1), 0, -i).transform;
+        }
+        var finish = game.finishLine = NewObject("FinishLine", 25, -2).AddComponent<FinishLineScript>();
+        finish.gameManager = game;
+        var line = finish.gameObject.AddComponent<Collider2D>();
+        line.isTrigger = true;
+        line.size = new Vector2(0.2f, 6);
+        AddAudio(finish.gameObject, "finish");
+        NewObject("Main Camera").AddComponent<CameraMove>().finishLine = finish;
+
+        var countdown = Label("Countdown").gameObject;
+        AddAnimator(countdown, 1, (1, "Count"));
+        var timer = countdown.AddComponent<CountdownTimer>();
+        timer.snailMover = mover;
+        timer.gameManager = game;
+        var pauseButton = NewObject("PauseButton");
+        var pause = pauseButton.AddComponent<PauseScript>();
+        AddButton(pauseButton, pause.Pause);
+        pauseButton.AddComponent<Animator>();
+        pause.pausePanel = NewObject("PausePanel");
+        AddButton(NewObject("Resume", parent: pause.pausePanel), pause.Resume);
+        AddButton(NewObject("Menu", parent: pause.pausePanel), pause.Menu);
+        pause.pausePanel.SetActive(false);
+
+        NewObject("Canvas");
+        foreach (var name in new[] { "ResultText", "Coin", "BetCoin", "RacePickText" })
+            Label(name);
+        game.coinsAddedText = Label("CoinsAdded");
+        game.resultTexts = Labels("Result", -4, 4);
+        game.uiRanks = Labels("Rank", 8, 4).Select(rank => rank.gameObject).ToArray();
+        game.rankSlots = Enumerable.Range(1, 5).Select(i => NewObject("RankSlot" + i, 10, 5 - i)).ToArray();
+        game.resultIcon = NewObject("ResultIcon").AddComponent<Image>();
+        game.resultIconWon = new Sprite("icon_won");
+        game.resultIconLost = new Sprite("icon_lost");
+        game.resultPaneAnimator = NewObject("ResultPane").AddComponent<Animator>();
+        game.resultPaneAnimator.enabled = false;
+        AddButton("Again", game.Reset);
+        game.coinEffects = Enumerable.Range(1, 3).Select(i => Prefab("CoinEffect" + i)).ToArray();
+        foreach (var coinEffect in game.coinEffects)
+            coinEffect.AddComponent<Image>().sprite = new Sprite("coin");
+        game.coinLoseEffect = Prefab("LoseCoin");
+        game.coinLoseEffect.AddComponent<Text>();
+
+        var papers = timer.paperScript = NewObject("Papers").AddComponent<PaperScript>();
+        papers.enabled = false;
+        papers.papers = new SpriteRenderer[5];
+        for (int i = 0; i < 5; i++)
+        {
+            papers.papers[i] = NewObject("Paper" + (i + 1), 25, -i, papers.gameObject).AddComponent<SpriteRenderer>();
+            papers.papers[i].sprite = new Sprite("paper");
+            papers.papers[i].enabled = false;
+        }
+        (game.paper1, game.paper2, game.paper3, game.paper4, game.paper5) =
+            (papers.papers[0].transform, papers.papers[1].transform, papers.papers[2].transform, papers.papers[3].transform, papers.papers[4].transform);
+        var map = NewObject("Map").AddComponent<SnailMapMover>();
+        var markers = Enumerable.Range(1, 5).Select(i => NewObject("Marker" + i, parent: map.gameObject).transform).ToArray();
+        (map.snail1, map.snail2, map.snail3, map.snail4, map.snail5) = (mover.snails[0], mover.snails[1], mover.snails[2], mover.snails[3], mover.snails[4]);
+        (map.snailMap1, map.snailMap2, map.snailMap3, map.snailMap4, map.snailMap5) = (markers[0], markers[1], markers[2], markers[3], markers[4]);
+        var shells = NewObject("Shells").AddComponent<ShellChanger>();
+        shells.shells = shellNames.Select(name => new Sprite(name)).ToArray();
+        shells.snails = game.snails;
+        var background = NewObject("Background");
+        background.AddComponent<SpriteRenderer>();
+        background.AddComponent<BackgroundSelector>().sprites = new[] { new Sprite("background1"), new Sprite("background2"), new Sprite("background3") };
+        mover.parallax = NewObject("Parallax").AddComponent<FreeParallax>();
+        NewObject("Cloud", 0, 4).AddComponent<Mover>();
+    }
+
+    /// <summary>The parallax asset's demo: arrow keys drive the parallax, a cloud drifts.</summary>
+    static void Demo()
+    {
+        var parallax = NewObject("Parallax").AddComponent<FreeParallax>();
+        var demo = NewObject("ParallaxDemo").AddComponent<FreeParallaxDemo>();
+        demo.parallax = parallax;
+        demo.cloud = NewObject("Cloud", 0, 3);
+        demo.cloud.AddComponent<Rigidbody2D>();
+    }
+
     static GameObject MusicButton(Action toggle, out Sprite musicOn, out Sprite musicOff)
     {
         var music = AddButton("Music", toggle);
@@ -126,6 +235,14 @@ static class Scenes
         gameObject.transform.position = new Vector3(x, y);
         gameObject.transform.SetParent(parent?.transform);
         return gameObject;
+    }
+
+    /// <summary>An object kept out of the scene, for its clones to join it.</summary>
+    static GameObject Prefab(string name)
+    {
+        var prefab = NewObject(name);
+        Engine.Objects.Remove(prefab);
+        return prefab;
     }
 
     static Text Label(string name, string text = "", GameObject parent = null)

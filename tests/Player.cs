@@ -35,4 +35,14 @@ static class Player
     public static string[] Texts(string prefix) => Enumerable.Range(1, 5).Select(i => Text(prefix + i)).ToArray();
 
     public static string[] SavedField() => Enumerable.Range(1, 5).Select(i => PlayerPrefs.GetString("Racer" + i)).ToArray();
+
+    public static void AssertStarsShowTheSavedRolls()
+    {
+        for (int row = 0; row < 5; row++)
+        {
+            var stars = GameObject.Find("Stars" + (row + 1)).GetComponentsInChildren<Image>();
+            Assert.InRange(PlayerPrefs.GetInt("RowStat" + row), 0, 3);
+            Assert.Equal(PlayerPrefs.GetInt("RowStat" + row), stars.Count(s => s.sprite.name == "star_on"));
+        }
+    }
 }

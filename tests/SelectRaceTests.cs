@@ -9,16 +9,6 @@ using static Player;
 
 public class SelectRaceTests
 {
-    static void AssertStarsShowTheSavedRolls()
-    {
-        for (int row = 0; row < 5; row++)
-        {
-            var stars = GameObject.Find("Stars" + (row + 1)).GetComponentsInChildren<Image>();
-            Assert.InRange(PlayerPrefs.GetInt("RowStat" + row), 0, 3);
-            Assert.Equal(PlayerPrefs.GetInt("RowStat" + row), stars.Count(s => s.sprite.name == "star_on"));
-        }
-    }
-
     [Fact]
     public void FirstStartGivesCoinsAFreeFieldMusicAndStars()
     {
