@@ -18,7 +18,7 @@ static class Scenes
         Engine.Builders["SelectRace"] = SelectRace;
         Engine.Builders["Menu"] = Menu;
         Engine.Builders["Main"] = Main;
-        Engine.Builders["Upgrade"] = () => { };
+        Engine.Builders["Upgrade"] = Upgrade;
         Engine.Builders["Demo"] = Demo;
     }
 
@@ -199,6 +199,32 @@ static class Scenes
         background.AddComponent<BackgroundSelector>().sprites = new[] { new Sprite("background1"), new Sprite("background2"), new Sprite("background3") };
         mover.parallax = NewObject("Parallax").AddComponent<FreeParallax>();
         NewObject("Cloud", 0, 4).AddComponent<Mover>();
+    }
+
+    static void Upgrade()
+    {
+        var shop = NewObject("Upgrade");
+        var upgrade = shop.AddComponent<UpgradeScript>();
+        upgrade.audioSource = shop.AddComponent<AudioSource>();
+        upgrade.audioBuy = new AudioClip("buy");
+        upgrade.audioBuyFailed = new AudioClip("buy_failed");
+        upgrade.audioMusic = new AudioClip("shop_music");
+        upgrade.coinText = Label("Coins");
+        upgrade.panel = NewObject("Panel");
+        upgrade.carcanetAnimator = NewObject("Carcanet").AddComponent<Animator>();
+        int[] prices = { 3000, 4000, 5000, 6000, 7500, 9000, 10000, 12000 };
+        for (int i = 0; i < shellNames.Length; i++)
+        {
+            var shell = NewObject(shellNames[i]);
+            shell.tag = "Shell";
+            int price = prices[i];
+            var buy = AddButton(NewObject("Buy", parent: shell), () => upgrade.Buy(price));
+            Label("Price", price.ToString(), buy.gameObject);
+        }
+        AddButton("Back", upgrade.Back);
+        AddButton("CarcanetInfo", upgrade.Carcanet);
+        AddButton("Thanks", upgrade.Thanks);
+        AddButton("Close", upgrade.Close);
     }
 
     /// <summary>The parallax asset's demo: arrow keys drive the parallax, a cloud drifts.</summary>

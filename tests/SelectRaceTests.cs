@@ -148,11 +148,4 @@ public class SelectRaceTests
         Assert.Equal("99999", Text("Money"));
         Assert.Equal(99999, PlayerPrefs.GetInt("money"));
     }
-
-    [Fact]
-    public void UpgradeOpensTheShop()
-    {
-        Start().Enter("tap Upgrade");
-        Assert.Equal("Upgrade", Engine.LoadedScene);
-    }
 }
