@@ -17,7 +17,7 @@ static class Scenes
     {
         Engine.Builders["SelectRace"] = SelectRace;
         Engine.Builders["Menu"] = Menu;
-        Engine.Builders["Main"] = Main;
+        Engine.Builders["Main"] = MainScene;
         Engine.Builders["Upgrade"] = Upgrade;
         Engine.Builders["Demo"] = Demo;
     }
@@ -108,7 +108,7 @@ static class Scenes
         AddButton("Bet2Right", bet.BetSlot2Right);
     }
 
-    static void Main()
+    static void MainScene()
     {
         var manager = NewObject("GameManager");
         var game = manager.AddComponent<GameManager>();

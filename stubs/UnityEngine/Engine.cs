@@ -44,13 +44,13 @@ namespace UnityEngine
             frameCount++;
             GameTime += Time.deltaTime;
             foreach (var behaviour in All<MonoBehaviour>())
-                if (!behaviour.started && behaviour.Live)
+                if (!behaviour.startCalled && behaviour.Live)
                 {
-                    behaviour.started = true;
+                    behaviour.startCalled = true;
                     Send(behaviour, "Start");
                 }
             foreach (var behaviour in All<MonoBehaviour>())
-                if (behaviour.started && behaviour.Live)
+                if (behaviour.startCalled && behaviour.Live)
                     Send(behaviour, "Update");
             foreach (var routine in routines.ToArray())
                 if (routine.Frame < frameCount && Reached(routine.ResumeAt))
@@ -85,9 +85,9 @@ namespace UnityEngine
 
         internal static void Awake(MonoBehaviour behaviour)
         {
-            if (behaviour.awoken)
+            if (behaviour.awakeCalled)
                 return;
-            behaviour.awoken = true;
+            behaviour.awakeCalled = true;
             Send(behaviour, "Awake");
         }
 

@@ -99,14 +99,14 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        internal bool awoken, started;
+        internal bool awakeCalled, startCalled;
 
         internal bool Live => enabled && gameObject.activeInHierarchy;
 
         internal override Component CopyTo(GameObject owner)
         {
             var copy = (Behaviour)base.CopyTo(owner);
-            copy.awoken = copy.started = false;
+            copy.awakeCalled = copy.startCalled = false;
             return copy;
         }
     }
