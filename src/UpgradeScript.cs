@@ -47,11 +47,12 @@ public class UpgradeScript : MonoBehaviour {
 			buyable++;
 		}
 
-		// When buyable equals the shell count, every shell is owned, so the closing animation
-		// plays instead.
+		// When buyable equals the shell count, every shell is owned, so the shells are labelled as
+		// right after the last purchase and the closing animation plays.
 		if (buyable != shells.Length) {
 			ActivateBuyable (buyable, true);
 		} else {
+			ActivateBuyable (buyable - 1, false);
 			carcanetAnimator.SetBool("animate",true);
 		}
 
