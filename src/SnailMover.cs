@@ -85,7 +85,7 @@ public class SnailMover : MonoBehaviour {
 	/// Runs for as long as the object lives. Each pass rerolls every speed and then waits 1, 2 or 3
 	/// whole seconds, because the int overload of Range excludes the top value.
 	/// </summary>
-	IEnumerator MyCoroutine() {
+	IEnumerator RerollSpeeds() {
 		while(true) {
 			for (int i = 0; i < snailSpeeds.Length; i++) {
 				snailSpeeds [i] = 
@@ -113,7 +113,7 @@ public class SnailMover : MonoBehaviour {
 	/// StartCoroutine. For that reason racing is set afterwards without any gap.
 	/// </summary>
 	public void Race() {
-		StartCoroutine (MyCoroutine ());
+		StartCoroutine (RerollSpeeds ());
 		racing = true ;
 	}
 
