@@ -78,7 +78,7 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < uiRanks.Length; i++)
         {
-            // Labels read "rank name", and HighlighBets matches the bets against this text.
+            // Labels read "rank name", and HighlightBets matches the bets against this text.
             uiRanks[i].GetComponent<Text>().text = (i + 1) + " " + PlayerPrefs.GetString("Racer" + (i + 1));
         }
 
@@ -107,7 +107,7 @@ public class GameManager : MonoBehaviour
         intUserBet1 = int.Parse(userBet1);
         intUserBet2 = int.Parse(userBet2);
 
-        HighlighBets();
+        HighlightBets();
         UpdateInterstitialAds();
     }
 
@@ -117,7 +117,7 @@ public class GameManager : MonoBehaviour
         AdsManager.bonusCoinsCount = 0;
     }
 
-    private void HighlighBets()
+    private void HighlightBets()
     {
         for (int i = 0; i < uiRanks.Length; i++)
         {
@@ -188,15 +188,15 @@ public class GameManager : MonoBehaviour
     private IEnumerator ShowWinCoinEffect()
     {
         yield return new WaitForSeconds(1f);
-        float xx = .1f;
+        float delay = .1f;
         // The running total starts from the saved bonus coins.
         coinsAdded = snailBooster.BoostedCoin;
         // One payout per staked coin, each delayed a further 0.01 to 0.02 s so they play one after
         // another.
         for (int i = 0; i < _coinBet; i++)
         {
-            xx += Random.Range(.01f, .02f);
-            StartCoroutine(InitCoinCoRoutine(coinEffects[Random.Range(0, coinEffects.Length)], xx));
+            delay += Random.Range(.01f, .02f);
+            StartCoroutine(InitCoinCoRoutine(coinEffects[Random.Range(0, coinEffects.Length)], delay));
         }
     }
 
@@ -211,9 +211,9 @@ public class GameManager : MonoBehaviour
         coinBet.text = "0";
     }
 
-    private IEnumerator InitCoinCoRoutine(GameObject coinEffect, float x)
+    private IEnumerator InitCoinCoRoutine(GameObject coinEffect, float delay)
     {
-        yield return new WaitForSeconds(x);
+        yield return new WaitForSeconds(delay);
 
         if (musicOn)
         {
