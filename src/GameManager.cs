@@ -272,7 +272,7 @@ public class GameManager : MonoBehaviour
         {
             coinReward += 2;
         }
-        return coinReward -= 1;
+        return coinReward - 1;
     }
 
     // Update is called once per frame
