@@ -103,8 +103,8 @@ public class AdsManager : MonoBehaviour, IInterstitialAdListener, IVideoAdListen
         animator.SetBool("ads_coin", true);
         coins = PlayerPrefs.GetInt("money") + earnedCoins;
         // Coins are capped at 99999.
-        if (coins >= 99999)
-            coins = 99999;
+        if (coins >= GameManager.MAX_COIN)
+            coins = GameManager.MAX_COIN;
         coinText.text = coins + string.Empty;
         // Needs SelectRaceScript on this GameObject, because its own money field would otherwise
         // fall behind the saved value.
