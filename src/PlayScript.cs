@@ -29,8 +29,7 @@ public class PlayScript : MonoBehaviour {
 	/// are then stored as shown, because the money label already has the stake taken off.
 	/// </summary>
 	public void Play() {
-        int b = int.Parse(textBet.text);
-        if(b== 0)
+        if(int.Parse(textBet.text) == 0)
         {
             BetValueChanged(1f);
         }

@@ -81,8 +81,7 @@ public class SelectRaceScript : MonoBehaviour {
         for (int i = 0; i < 5; i++)
         {
             int randomSnailRacer = Random.Range(0, snailNames.Count);
-            string racerName = snailNames[randomSnailRacer];
-            slotNames.Add(racerName);
+            slotNames.Add(snailNames[randomSnailRacer]);
             snailNames.Remove(snailNames[randomSnailRacer]);
         }
         labelSlot1.text = slotNames[0];
