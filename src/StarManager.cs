@@ -69,12 +69,12 @@ public class StarManager : MonoBehaviour {
         {
             // The int overload excludes the top value, so this gives 0 to 3 stars, each count
             // equally likely.
-            int chances = Random.Range(0, STARS + 1);
-            for (int j = 0; j < chances; j++)
+            int stars = Random.Range(0, STARS + 1);
+            for (int j = 0; j < stars; j++)
             {
                 images[i, j].sprite = starActive;
             }
-            PlayerPrefs.SetInt("RowStat" + i, chances);
+            PlayerPrefs.SetInt("RowStat" + i, stars);
         }
     }
 }
